@@ -88,7 +88,7 @@ namespace RalroRa
             }
         }
 
-        private static string GetStringFromHash(byte[] hash)
+        internal static string GetStringFromHash(byte[] hash)
         {
             StringBuilder result = new StringBuilder();
 

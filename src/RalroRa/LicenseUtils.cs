@@ -253,6 +253,19 @@ namespace RalroRa
       return true;
     }
 
+    /// <summary>
+    /// Calcula el hash MD5 del texto codificado en UTF-8.
+    /// </summary>
+    /// <param name="text">Texto.</param>
+    /// <returns>El hash en hexadecimal, en minúsculas.</returns>
+    internal static string GetMd5Hash(string text)
+    {
+      using (var md5 = System.Security.Cryptography.MD5.Create())
+      {
+        return Cryptography.GetStringFromHash(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(text)));
+      }
+    }
+
     #endregion
 
 
