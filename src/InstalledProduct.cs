@@ -228,7 +228,8 @@ internal class InstalledProduct
       DebugLogger.Error("GetRuntimeAssemblyDirectoryVersion: " + productName, ex);
     }
     DebugLogger.Debug($"GetRuntimeAssemblyDirectoryVersion [{productName}]={installedRuntime}");
-    return new Version(installedRuntime);
+    // A version text that does not parse, such as "N/D", counts as 0.0.
+    return Version.TryParse(installedRuntime, out var parsed) ? parsed : new Version(0, 0);
   }
 
   /// <summary>   Formats the file version of a file. </summary>

@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 
 using Microsoft.Win32;
 using RalroRa;
@@ -18,13 +20,25 @@ public class ActivatedProductTests
         Registry.SetValue(RegistryPath.License, "Activation.RSupport", "/nonexistent/support.exe");
         Registry.SetValue(RegistryPath.License, "Activation.", "/nonexistent/none.exe");
         Registry.SetValue(RegistryPath.License, RegistryKeyName.HardwareId, "a");
+
+        // Security's install path is a hidden-string read, so it reads version.txt from the working
+        // folder; "7" is a version text that does not parse.
+        Registry.SetValue(RegistryPath.License, "Activation.Security", "/nonexistent/security.exe");
+        var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+        File.WriteAllText(Path.Combine(folder, "version.txt"), "7");
+        var workingFolder = Environment.CurrentDirectory;
+        Environment.CurrentDirectory = folder;
+        RuntimeHelpers.RunClassConstructor(typeof(ActivatedProduct).TypeHandle);
+        Environment.CurrentDirectory = workingFolder;
+        Directory.Delete(folder, true);
     }
 
     [Fact]
     public void CurrentHoldsTheActivatedModels()
     {
-        Assert.Equal(new[] { "RSupport", "Remote" }, ActivatedProduct.Current.Keys.OrderBy(model => model, StringComparer.Ordinal));
+        Assert.Equal(new[] { "RSupport", "Remote", "Security" }, ActivatedProduct.Current.Keys.OrderBy(model => model, StringComparer.Ordinal));
         Assert.Equal(new Version(0, 0), ActivatedProduct.Current["Remote"].Version);
+        Assert.Equal(new Version(0, 0), ActivatedProduct.Current["Security"].Version);
         Assert.False(ActivatedProduct.IsConnectivityCheckSupportedByAllProducts);
     }
 

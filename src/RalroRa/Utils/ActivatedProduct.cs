@@ -168,7 +168,8 @@ namespace RalroRa.Utils
 			}
 
 			DebugLogger.Debug($"Product {model} version is: {version}");
-			return new Version(version);
+			// A version text that does not parse counts as "0.0", like a lookup that throws.
+			return Version.TryParse(version, out var parsed) ? parsed : new Version(0,0);
 		}
 
 		internal static string GetFileVersion(string filePath)
