@@ -222,7 +222,8 @@ internal static class HardwareInventory {
     internal static void LogProperties(string scope, string query) {
 
         using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(scope, query))
-        using (ManagementObject managementObject = searcher.Get().Cast<ManagementObject>().FirstOrDefault()) {
+        using (ManagementObjectCollection collection = searcher.Get())
+        using (ManagementObject managementObject = collection.Cast<ManagementObject>().FirstOrDefault()) {
 
             if (managementObject == null) {
                 LOG.Warn(Constants.LOG_NO_OBJECT_FOUND + query);
@@ -256,7 +257,8 @@ internal static class HardwareInventory {
             }
 
             using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(scope, query))
-            using (ManagementObject managementObject = searcher.Get().Cast<ManagementObject>().FirstOrDefault()) {
+            using (ManagementObjectCollection collection = searcher.Get())
+            using (ManagementObject managementObject = collection.Cast<ManagementObject>().FirstOrDefault()) {
 
                 if (managementObject == null) {
                     return string.Empty;
@@ -295,7 +297,8 @@ internal static class HardwareInventory {
             }
 
             using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(scope, query))
-            using (ManagementObject managementObject = searcher.Get().Cast<ManagementObject>().FirstOrDefault()) {
+            using (ManagementObjectCollection collection = searcher.Get())
+            using (ManagementObject managementObject = collection.Cast<ManagementObject>().FirstOrDefault()) {
 
                 List<string> values = new List<string>();
 

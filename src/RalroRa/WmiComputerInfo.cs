@@ -29,9 +29,13 @@ namespace RalroRa
                 {
                     // If WMI returns several instances, the value from the last one is kept. A
                     // null property throws and sets hasFailed.
-                    foreach (ManagementObject obj in systemSearcher.Get().Cast<ManagementObject>())
+                    using ManagementObjectCollection results = systemSearcher.Get();
+                    foreach (ManagementObject obj in results.Cast<ManagementObject>())
                     {
-                        serialNumber = obj["UUID"].ToString();
+                        using (obj)
+                        {
+                            serialNumber = obj["UUID"].ToString();
+                        }
                     }
                 }
             }
@@ -51,9 +55,13 @@ namespace RalroRa
             {
                 if (!hasFailed)
                 {
-                    foreach (ManagementObject obj in baseboardSearcher.Get().Cast<ManagementObject>())
+                    using ManagementObjectCollection results = baseboardSearcher.Get();
+                    foreach (ManagementObject obj in results.Cast<ManagementObject>())
                     {
-                        boardId = obj["SerialNumber"].ToString();
+                        using (obj)
+                        {
+                            boardId = obj["SerialNumber"].ToString();
+                        }
                     }
                 }
             }
@@ -73,9 +81,13 @@ namespace RalroRa
             {
                 if (!hasFailed)
                 {
-                    foreach (ManagementObject obj in computerSearcher.Get().Cast<ManagementObject>())
+                    using ManagementObjectCollection results = computerSearcher.Get();
+                    foreach (ManagementObject obj in results.Cast<ManagementObject>())
                     {
-                        computerManufacturer = obj["Manufacturer"].ToString();
+                        using (obj)
+                        {
+                            computerManufacturer = obj["Manufacturer"].ToString();
+                        }
                     }
                 }
             }
@@ -95,9 +107,13 @@ namespace RalroRa
             {
                 if (!hasFailed)
                 {
-                    foreach (ManagementObject obj in computerSearcher.Get().Cast<ManagementObject>())
+                    using ManagementObjectCollection results = computerSearcher.Get();
+                    foreach (ManagementObject obj in results.Cast<ManagementObject>())
                     {
-                        computerModel = obj["Model"].ToString();
+                        using (obj)
+                        {
+                            computerModel = obj["Model"].ToString();
+                        }
                     }
                 }
             }
