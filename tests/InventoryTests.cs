@@ -64,8 +64,8 @@ public class InventoryTests
         Assert.Contains("BIOS_ID = BOARD-42", inventory.ToString());
         Assert.NotEmpty(inventory.IpAddresses);
 
-        string fields = inventory.BaseBoardSerial + inventory.SystemUuid + inventory.ProcessorInfo + inventory.MemoryDeviceSerial + inventory.MachineIdentifier
-            + inventory.CloudInstanceId + inventory.RegistryProductId + inventory.MachineName + string.Concat(inventory.MacAddresses) + string.Concat(inventory.IpAddresses) + inventory.OsVersion;
+        string fields = inventory.CpuId + inventory.NativeName + inventory.BiosId + inventory.SystemUuid + inventory.Processor
+            + inventory.MemorySerialNumber + inventory.NativeHandle + inventory.MachineName + string.Concat(inventory.MacAddresses) + string.Concat(inventory.IpAddresses) + inventory.ClientName;
         using (MD5 md5 = MD5.Create())
         {
             Assert.Equal(BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(fields))).Replace("-", "").ToLowerInvariant(), inventory.HardwareId);

@@ -50,33 +50,33 @@ namespace RalroRa
 
         internal string InventoryVersion { get; private set; }
 
-        internal string BaseBoardSerial { get; private set; }
+        internal string CpuId { get; private set; }
+
+        internal string NativeName { get; private set; }
+
+        internal string BiosId { get; private set; }
 
         internal string SystemUuid { get; private set; }
 
-        internal string ProcessorInfo { get; private set; }
+        internal string Processor { get; private set; }
 
-        internal string MemoryDeviceSerial { get; private set; }
+        internal string MemorySerialNumber { get; private set; }
 
-        internal string MachineIdentifier { get; private set; }
+        internal string IpAddress { get; private set; }
 
-        internal string CloudInstanceId { get; private set; }
+        internal string NativeHandle { get; private set; }
 
-        internal string ConfigVersion { get; private set; }
-
-        internal string RegistryProductId { get; private set; }
-
-        internal string ConfigRevision { get; private set; }
+        internal string UtilityPath { get; private set; }
 
         internal List<string> MacAddresses { get; private set; }
 
         internal List<string> IpAddresses { get; private set; }
 
-        internal string LicenseKey { get; private set; }
+        internal string Model { get; private set; }
 
         internal string MachineName { get; private set; }
 
-        internal string OsVersion { get; private set; }
+        internal string ClientName { get; private set; }
 
         /// <summary>
         /// Returns a string that represents the current object. 
@@ -103,7 +103,7 @@ namespace RalroRa
 
                 try
                 {
-                    var rawRepresentation = $@"{BaseBoardSerial}{SystemUuid}{ProcessorInfo}{MemoryDeviceSerial}{MachineIdentifier}{CloudInstanceId}{RegistryProductId}{MachineName}{string.Join("", MacAddresses.ToArray())}{string.Join("", IpAddresses.ToArray())}{OsVersion}";
+                    var rawRepresentation = $@"{CpuId}{NativeName}{BiosId}{SystemUuid}{Processor}{MemorySerialNumber}{NativeHandle}{MachineName}{string.Join("", MacAddresses.ToArray())}{string.Join("", IpAddresses.ToArray())}{ClientName}";
                     _hardwareId = LicenseUtils.GetMd5Hash(rawRepresentation);
                 }
                 catch (Exception ex)
@@ -170,19 +170,19 @@ namespace RalroRa
         /// <summary>
         /// Initializes a new instance of the <see cref="Inventory"/> class.
         /// </summary>
-        /// <param name="license">License key</param>
-        internal Inventory(string license)
+        /// <param name="model">Model</param>
+        internal Inventory(string model)
         {
             #region check
 
-            if (!LicenseConfiguration.IsModelValid(license))
+            if (!LicenseConfiguration.IsModelValid(model))
             {
-                throw new ArgumentException($@"Unknown model {license}");
+                throw new ArgumentException($@"Unknown model {model}");
             }
 
             #endregion
 
-            string inventoryPath = LicenseConfiguration.GetInventoryFilePath(license);
+            string inventoryPath = LicenseConfiguration.GetInventoryFilePath(model);
             if (File.Exists(inventoryPath))
             {
                 DebugLogger.Debug($@"Loading inventory from {inventoryPath}");
@@ -248,63 +248,63 @@ namespace RalroRa
                 return true;
             }
 
-            if (!OsVersion.Equals(inventory.OsVersion))
+            if (!ClientName.Equals(inventory.ClientName))
             {
-                Logger.Debug($@"Hardware verification failure. Asset OS version ({OsVersion}) not equal to parameter object asset OS version ({inventory.OsVersion})");
+                Logger.Debug($@"Hardware verification failure. Asset OS version ({ClientName}) not equal to parameter object asset OS version ({inventory.ClientName})");
                 return false;
             }
 
-            if (!string.IsNullOrEmpty(SystemUuid) && !string.IsNullOrEmpty(inventory.SystemUuid) && !SystemUuid.Equals(inventory.SystemUuid))
+            if (!string.IsNullOrEmpty(NativeName) && !string.IsNullOrEmpty(inventory.NativeName) && !NativeName.Equals(inventory.NativeName))
             {
-                Logger.Debug($@"Hardware verification failure. Asset system uuid ({SystemUuid}) not equal to parameter object asset system uuid ({inventory.SystemUuid})");
+                Logger.Debug($@"Hardware verification failure. Asset system uuid ({NativeName}) not equal to parameter object asset system uuid ({inventory.NativeName})");
                 return false;
             }
 
             if (!string.IsNullOrEmpty(MachineName) && !string.IsNullOrEmpty(inventory.MachineName) && !MachineName.Equals(inventory.MachineName))
             {
-                if (!("Xen".Equals(LicenseKey) && "DigitalOcean".Equals(inventory.LicenseKey) && "xen".Equals(MachineName) && "digitalocean".Equals(inventory.MachineName)))
+                if (!("Xen".Equals(Model) && "DigitalOcean".Equals(inventory.Model) && "xen".Equals(MachineName) && "digitalocean".Equals(inventory.MachineName)))
                 {
                     Logger.Debug("Hardware verification failure. Machine name changed.");
                     Logger.Debug($@"Hardware verification failure. Asset machine name ({MachineName}) not equal to parameter object asset machine name ({inventory.MachineName})");
-                    Logger.Debug($@"Hardware verification failure. Asset model ({LicenseKey}) not equal to parameter object asset model ({inventory.LicenseKey})");
+                    Logger.Debug($@"Hardware verification failure. Asset model ({Model}) not equal to parameter object asset model ({inventory.Model})");
                     return false;
                 }
 
                 Logger.Info("Machine name change accepted after platform migration.");
             }
 
-            if (string.IsNullOrEmpty(MachineName) && string.IsNullOrEmpty(inventory.MachineName) && !ProcessorInfo.Equals(inventory.ProcessorInfo))
+            if (string.IsNullOrEmpty(MachineName) && string.IsNullOrEmpty(inventory.MachineName) && !BiosId.Equals(inventory.BiosId))
             {
-                Logger.Debug($@"Hardware verification failure. Asset bios id ({ProcessorInfo}) not equal to parameter object asset bios id ({inventory.ProcessorInfo})");
+                Logger.Debug($@"Hardware verification failure. Asset bios id ({BiosId}) not equal to parameter object asset bios id ({inventory.BiosId})");
                 return false;
             }
 
-            if (!IsCloudEnvironment() && !MemoryDeviceSerial.Equals(inventory.MemoryDeviceSerial))
+            if (!IsCloudEnvironment() && !SystemUuid.Equals(inventory.SystemUuid))
             {
-                Logger.Debug($@"Hardware verification failure. Asset system uuid ({MemoryDeviceSerial}) not equal to parameter object asset system uuid ({inventory.MemoryDeviceSerial})");
+                Logger.Debug($@"Hardware verification failure. Asset system uuid ({SystemUuid}) not equal to parameter object asset system uuid ({inventory.SystemUuid})");
                 return false;
             }
 
-            var l1 = new HashSet<string>(MacAddresses);
-            l1.IntersectWith(inventory.MacAddresses);
+            var commonMacAddresses = new HashSet<string>(MacAddresses);
+            commonMacAddresses.IntersectWith(inventory.MacAddresses);
 
-            bool macAny = l1.Count > 0;
+            bool macAny = commonMacAddresses.Count > 0;
 
-            if (!RegistryProductId.Equals(inventory.RegistryProductId) && (!macAny || !BaseBoardSerial.Equals(inventory.BaseBoardSerial)))
+            if (!NativeHandle.Equals(inventory.NativeHandle) && (!macAny || !CpuId.Equals(inventory.CpuId)))
             {
                 Logger.Debug("Hardware verification failure. Native handle changed and no network adapter matches.");
-                Logger.Debug($@"Hardware verification failure. Asset native handle ({RegistryProductId}) not equal to parameter object asset native handle ({inventory.RegistryProductId})");
+                Logger.Debug($@"Hardware verification failure. Asset native handle ({NativeHandle}) not equal to parameter object asset native handle ({inventory.NativeHandle})");
                 Logger.Debug($@"Hardware verification failure. Asset MAC addresses ({ListToString(MacAddresses)}) not equal to any of parameter object MAC addresses ({ListToString(inventory.MacAddresses)})");
-                Logger.Debug($@"Hardware verification failure. Asset cpu id ({BaseBoardSerial}) not equal to parameter object asset cpu id ({inventory.BaseBoardSerial})");
+                Logger.Debug($@"Hardware verification failure. Asset cpu id ({CpuId}) not equal to parameter object asset cpu id ({inventory.CpuId})");
                 return false;
             }
 
-            if (!macAny && !BaseBoardSerial.Equals(inventory.BaseBoardSerial))
+            if (!macAny && !CpuId.Equals(inventory.CpuId))
             {
                 Logger.Debug("Hardware verification failure. No network adapter matches.");
                 Logger.Debug($@"Hardware verification failure. Asset MAC addresses ({ListToString(MacAddresses)}) not equal to any of parameter object MAC addresses ({ListToString(inventory.MacAddresses)})");
-                Logger.Debug($@"Hardware verification failure. Asset cpu id ({BaseBoardSerial}) not equal to parameter object asset cpu id ({inventory.BaseBoardSerial})");
-                Logger.Debug($@"Hardware verification failure. Asset native handle ({RegistryProductId}) not equal to parameter object asset native handle ({inventory.RegistryProductId})");
+                Logger.Debug($@"Hardware verification failure. Asset cpu id ({CpuId}) not equal to parameter object asset cpu id ({inventory.CpuId})");
+                Logger.Debug($@"Hardware verification failure. Asset native handle ({NativeHandle}) not equal to parameter object asset native handle ({inventory.NativeHandle})");
                 return false;
             }
 
@@ -320,50 +320,50 @@ namespace RalroRa
         [MethodImpl(MethodImplOptions.NoInlining)]
         private IniData RefreshDynamicFields()
         {
-            List<string> l = null;
-            List<string> l2 = null;
+            List<string> macAddresses = null;
+            List<string> ipAddresses = null;
 
             string ip;
 
-            var i = new IniData();
-            i["INFO"]["VERSION"] = SIGNATURE;
-            i["INFO"]["BIOS_ID"] = GetBiosId();
-            i["INFO"]["SYSTEM_UUID"] = GetSytemUuid();
-            i["INFO"]["PROCESSOR"] = GetSytemUniversalUniqueIdentifier();
-            i["INFO"]["MEMORY_SERIAL_NUMBER"] = GetMemorySerialNumber();
-            i["INFO"]["CPU_ID"] = GetCpuId();
-            i["INFO"]["NATIVE_NAME"] = GetNativeName();
-            i["INFO"]["NATIVE_HANDLE"] = GetNativeHandle();
-            i["INFO"]["ComputerName"] = Environment.MachineName;
-            i["INFO"]["ClientName"] = GetClientName();
+            var data = new IniData();
+            data["INFO"]["VERSION"] = SIGNATURE;
+            data["INFO"]["BIOS_ID"] = GetBiosId();
+            data["INFO"]["SYSTEM_UUID"] = GetSystemUuid();
+            data["INFO"]["PROCESSOR"] = GetProcessor();
+            data["INFO"]["MEMORY_SERIAL_NUMBER"] = GetMemorySerialNumber();
+            data["INFO"]["CPU_ID"] = GetCpuId();
+            data["INFO"]["NATIVE_NAME"] = GetNativeName();
+            data["INFO"]["NATIVE_HANDLE"] = GetNativeHandle();
+            data["INFO"]["ComputerName"] = Environment.MachineName;
+            data["INFO"]["ClientName"] = GetClientName();
 
-            l = GetMacAddresses();
-            if (l != null && l.Count > 0)
+            macAddresses = GetMacAddresses();
+            if (macAddresses != null && macAddresses.Count > 0)
             {
-                i["INFO"]["MAC_ADDRESSES"] = string.Join(";", l.ToArray());
+                data["INFO"]["MAC_ADDRESSES"] = string.Join(";", macAddresses.ToArray());
             }
             else
             {
-                i["INFO"]["MAC_ADDRESSES"] = "";
+                data["INFO"]["MAC_ADDRESSES"] = "";
             }
 
-            l2 = GetIPv4Addresses();
-            if (l2 != null && l2.Count > 0)
+            ipAddresses = GetIPv4Addresses();
+            if (ipAddresses != null && ipAddresses.Count > 0)
             {
-                i["INFO"]["IP_ADDRESSES"] = string.Join(";", l2.ToArray());
+                data["INFO"]["IP_ADDRESSES"] = string.Join(";", ipAddresses.ToArray());
             }
             else
             {
-                i["INFO"]["IP_ADDRESSES"] = "";
+                data["INFO"]["IP_ADDRESSES"] = "";
             }
 
             ip = GetIpAddress(out var model);
-            i["INFO"]["MODEL"] = model;
-            i["INFO"]["IP_ADDRESS"] = $@"{ip}";
+            data["INFO"]["MODEL"] = model;
+            data["INFO"]["IP_ADDRESS"] = $@"{ip}";
 
-            i["INFO"]["UtilityPath"] = GetUtilityPath();
+            data["INFO"]["UtilityPath"] = GetUtilityPath();
 
-            return i;
+            return data;
         }
 
         /// <summary>
@@ -378,33 +378,33 @@ namespace RalroRa
                 throw new ArgumentNullException(nameof(data));
             }
 
-            var list = new List<string>();
+            var macAddresses = new List<string>();
             if (!string.IsNullOrEmpty(data["INFO"]["MAC_ADDRESSES"]))
             {
-                list = new List<string>(data["INFO"]["MAC_ADDRESSES"].Split(';'));
+                macAddresses = new List<string>(data["INFO"]["MAC_ADDRESSES"].Split(';'));
             }
 
-            var strings = new List<string>();
+            var ipAddresses = new List<string>();
             if (!string.IsNullOrEmpty(data["INFO"]["IP_ADDRESSES"]))
             {
-                strings = new List<string>(data["INFO"]["IP_ADDRESSES"].Split(';'));
+                ipAddresses = new List<string>(data["INFO"]["IP_ADDRESSES"].Split(';'));
             }
 
             InventoryVersion = data["INFO"]["VERSION"];
-            BaseBoardSerial = data["INFO"]["CPU_ID"];
-            SystemUuid = data["INFO"]["NATIVE_NAME"];
-            ProcessorInfo = data["INFO"]["BIOS_ID"];
-            MemoryDeviceSerial = data["INFO"]["SYSTEM_UUID"];
-            MachineIdentifier = data["INFO"]["PROCESSOR"];
-            CloudInstanceId = data["INFO"]["MEMORY_SERIAL_NUMBER"];
-            ConfigVersion = data["INFO"]["IP_ADDRESS"];
-            RegistryProductId = data["INFO"]["NATIVE_HANDLE"];
-            ConfigRevision = data["INFO"]["UtilityPath"];
-            MacAddresses = list;
-            IpAddresses = strings;
-            LicenseKey = data["INFO"]["MODEL"];
+            CpuId = data["INFO"]["CPU_ID"];
+            NativeName = data["INFO"]["NATIVE_NAME"];
+            BiosId = data["INFO"]["BIOS_ID"];
+            SystemUuid = data["INFO"]["SYSTEM_UUID"];
+            Processor = data["INFO"]["PROCESSOR"];
+            MemorySerialNumber = data["INFO"]["MEMORY_SERIAL_NUMBER"];
+            IpAddress = data["INFO"]["IP_ADDRESS"];
+            NativeHandle = data["INFO"]["NATIVE_HANDLE"];
+            UtilityPath = data["INFO"]["UtilityPath"];
+            MacAddresses = macAddresses;
+            IpAddresses = ipAddresses;
+            Model = data["INFO"]["MODEL"];
             MachineName = data["INFO"]["ComputerName"];
-            OsVersion = data["INFO"]["ClientName"];
+            ClientName = data["INFO"]["ClientName"];
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -443,7 +443,7 @@ namespace RalroRa
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static string GetSytemUuid()
+        private static string GetSystemUuid()
         {
             QueryPropertyResult result;
             var value = "";
@@ -482,7 +482,7 @@ namespace RalroRa
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static string GetSytemUniversalUniqueIdentifier()
+        private static string GetProcessor()
         {
             QueryPropertyResult result, result1, result2;
             var value = "";
@@ -575,10 +575,10 @@ namespace RalroRa
 
             try
             {
-                ProcessorIdentificationResult pir = new ProcessorIdentificationResult();
-                if (NativeInterop.TryGetSignature(pir))
+                ProcessorIdentificationResult signature = new ProcessorIdentificationResult();
+                if (NativeInterop.TryGetSignature(signature))
                 {
-                    sn = Convert.ToString(pir.Id);
+                    sn = Convert.ToString(signature.Id);
                 }
             }
             catch (Exception ex)
@@ -635,46 +635,46 @@ namespace RalroRa
         private static List<string> GetMacAddresses()
         {
             int i;
-            string sn;
-            byte[] b;
+            string mac;
+            byte[] bytes;
             int k;
 
-            List<string> l = new List<string>();
+            List<string> macAddresses = new List<string>();
 
             try
             {
-                NetworkInterface[] ni = NetworkInterface.GetAllNetworkInterfaces();
-                for (i = 0; i < ni.Length; i++)
+                NetworkInterface[] interfaces = NetworkInterface.GetAllNetworkInterfaces();
+                for (i = 0; i < interfaces.Length; i++)
                 {
-                    sn = "";
-                    b = ni[i].GetPhysicalAddress().GetAddressBytes();
+                    mac = "";
+                    bytes = interfaces[i].GetPhysicalAddress().GetAddressBytes();
 
-                    for (k = 0; k < b.Length; k++)
+                    for (k = 0; k < bytes.Length; k++)
                     {
-                        sn = sn + string.Format("{0:X2}", b[k].ToString("X2"));
+                        mac = mac + bytes[k].ToString("X2");
 
-                        if (k != b.Length - 1)
+                        if (k != bytes.Length - 1)
                         {
-                            sn = $@"{sn}-";
+                            mac = $@"{mac}-";
                         }
                     }
 
-                    if (string.IsNullOrEmpty(sn))
+                    if (string.IsNullOrEmpty(mac))
                     {
                         continue;
                     }
 
-                    if ("000000000000".Equals(sn))
+                    if ("000000000000".Equals(mac))
                     {
                         continue;
                     }
 
-                    if ("FFFFFFFFFFFF".Equals(sn))
+                    if ("FFFFFFFFFFFF".Equals(mac))
                     {
                         continue;
                     }
 
-                    l.Add(sn.ToUpperInvariant());
+                    macAddresses.Add(mac.ToUpperInvariant());
                 }
             }
             catch (Exception ex)
@@ -682,7 +682,7 @@ namespace RalroRa
                 DebugLogger.Error("Error obtaining memory serial numbers", ex);
             }
 
-            return l;
+            return macAddresses;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -759,14 +759,14 @@ namespace RalroRa
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static string GetIpAddress(out string Model)
+        private static string GetIpAddress(out string model)
         {
             var result = new ProbeResult();
             var threads = new List<Thread>();
 
-            result.ResolvedName = "";
-            result.ErrorMessage = "";
-            Model = "";
+            result.IpAddress = "";
+            result.Model = "";
+            model = "";
 
             if (IsCloudEnvironment())
             {
@@ -797,8 +797,8 @@ namespace RalroRa
                 }
             }
 
-            Model = result.ErrorMessage;
-            return result.ResolvedName;
+            model = result.Model;
+            return result.IpAddress;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -915,8 +915,8 @@ namespace RalroRa
 
         private sealed class ProbeResult
         {
-            public string ResolvedName;
-            public string ErrorMessage;
+            public string IpAddress;
+            public string Model;
         }
 
         private sealed class EndpointProbe
@@ -961,8 +961,8 @@ namespace RalroRa
                         return;
                     }
 
-                    Result.ResolvedName = response;
-                    Result.ErrorMessage = Endpoint.Key;
+                    Result.IpAddress = response;
+                    Result.Model = Endpoint.Key;
                 }
                 catch (Exception ex)
                 {

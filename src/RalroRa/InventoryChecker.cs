@@ -54,80 +54,80 @@ namespace RalroRa
         }
 
         [runtime::MethodImpl(runtime::MethodImplOptions.NoInlining)]
-        private static void PrintDifferences(Inventory arg)
+        private static void PrintDifferences(Inventory stored)
         {
-            if (!arg.InventoryVersion.Equals(Inventory.Current.InventoryVersion))
+            if (!stored.InventoryVersion.Equals(Inventory.Current.InventoryVersion))
             {
-                Log.Info(string.Concat("INVENTORY VERSION: \"", arg.InventoryVersion, "\" (stored) vs \"", Inventory.Current.InventoryVersion, "\" (current)"));
+                Log.Info(string.Concat("INVENTORY VERSION: \"", stored.InventoryVersion, "\" (stored) vs \"", Inventory.Current.InventoryVersion, "\" (current)"));
             }
 
-            if (!arg.BaseBoardSerial.Equals(Inventory.Current.BaseBoardSerial))
+            if (!stored.CpuId.Equals(Inventory.Current.CpuId))
             {
-                Log.Info(string.Concat("BASE BOARD SERIAL: \"", arg.BaseBoardSerial, "\" (stored) vs \"", Inventory.Current.BaseBoardSerial, "\" (current)"));
+                Log.Info(string.Concat("BASE BOARD SERIAL: \"", stored.CpuId, "\" (stored) vs \"", Inventory.Current.CpuId, "\" (current)"));
             }
 
-            if (!arg.SystemUuid.Equals(Inventory.Current.SystemUuid))
+            if (!stored.NativeName.Equals(Inventory.Current.NativeName))
             {
-                Log.Info(string.Concat("SYSTEM UUID: \"", arg.SystemUuid, "\" (stored) vs \"", Inventory.Current.SystemUuid, "\" (current)"));
+                Log.Info(string.Concat("SYSTEM UUID: \"", stored.NativeName, "\" (stored) vs \"", Inventory.Current.NativeName, "\" (current)"));
             }
 
-            if (!arg.ProcessorInfo.Equals(Inventory.Current.ProcessorInfo))
+            if (!stored.BiosId.Equals(Inventory.Current.BiosId))
             {
-                Log.Info(string.Concat("PROCESSOR: \"", arg.ProcessorInfo, "\" (stored) vs \"", Inventory.Current.ProcessorInfo, "\" (current)"));
+                Log.Info(string.Concat("PROCESSOR: \"", stored.BiosId, "\" (stored) vs \"", Inventory.Current.BiosId, "\" (current)"));
             }
 
-            if (!arg.MemoryDeviceSerial.Equals(Inventory.Current.MemoryDeviceSerial))
+            if (!stored.SystemUuid.Equals(Inventory.Current.SystemUuid))
             {
-                Log.Info(string.Concat("MEMORY DEVICE SERIAL: \"", arg.MemoryDeviceSerial, "\" (stored) vs \"", Inventory.Current.MemoryDeviceSerial, "\" (current)"));
+                Log.Info(string.Concat("MEMORY DEVICE SERIAL: \"", stored.SystemUuid, "\" (stored) vs \"", Inventory.Current.SystemUuid, "\" (current)"));
             }
 
-            if (!arg.MachineIdentifier.Equals(Inventory.Current.MachineIdentifier))
+            if (!stored.Processor.Equals(Inventory.Current.Processor))
             {
-                Log.Info(string.Concat("MACHINE IDENTIFIER: \"", arg.MachineIdentifier, "\" (stored) vs \"", Inventory.Current.MachineIdentifier, "\" (current)"));
+                Log.Info(string.Concat("MACHINE IDENTIFIER: \"", stored.Processor, "\" (stored) vs \"", Inventory.Current.Processor, "\" (current)"));
             }
 
-            if (!arg.CloudInstanceId.Equals(Inventory.Current.CloudInstanceId))
+            if (!stored.MemorySerialNumber.Equals(Inventory.Current.MemorySerialNumber))
             {
-                Log.Info(string.Concat("CLOUD INSTANCE ID: \"", arg.CloudInstanceId, "\" (stored) vs \"", Inventory.Current.CloudInstanceId, "\" (current)"));
+                Log.Info(string.Concat("CLOUD INSTANCE ID: \"", stored.MemorySerialNumber, "\" (stored) vs \"", Inventory.Current.MemorySerialNumber, "\" (current)"));
             }
 
-            if (!arg.ConfigVersion.Equals(Inventory.Current.ConfigVersion))
+            if (!stored.IpAddress.Equals(Inventory.Current.IpAddress))
             {
-                Log.Info(string.Concat("CONFIG VERSION: \"", arg.ConfigVersion, "\" (stored) vs \"", Inventory.Current.ConfigVersion, "\" (current)"));
+                Log.Info(string.Concat("CONFIG VERSION: \"", stored.IpAddress, "\" (stored) vs \"", Inventory.Current.IpAddress, "\" (current)"));
             }
 
-            if (!arg.RegistryProductId.Equals(Inventory.Current.RegistryProductId))
+            if (!stored.NativeHandle.Equals(Inventory.Current.NativeHandle))
             {
-                Log.Info(string.Concat("REGISTRY PRODUCT ID: \"", arg.RegistryProductId, "\" (stored) vs \"", Inventory.Current.RegistryProductId, "\" (current)"));
+                Log.Info(string.Concat("REGISTRY PRODUCT ID: \"", stored.NativeHandle, "\" (stored) vs \"", Inventory.Current.NativeHandle, "\" (current)"));
             }
 
-            if (!arg.LicenseKey.Equals(Inventory.Current.LicenseKey))
+            if (!stored.Model.Equals(Inventory.Current.Model))
             {
-                Log.Info(string.Concat("LICENSE KEY: \"", arg.LicenseKey, "\" (stored) vs \"", Inventory.Current.LicenseKey, "\" (current)"));
+                Log.Info(string.Concat("LICENSE KEY: \"", stored.Model, "\" (stored) vs \"", Inventory.Current.Model, "\" (current)"));
             }
 
-            if (!arg.MachineName.Equals(Inventory.Current.MachineName))
+            if (!stored.MachineName.Equals(Inventory.Current.MachineName))
             {
-                Log.Info(string.Concat("MACHINE NAME: \"", arg.MachineName, "\" (stored) vs \"", Inventory.Current.MachineName, "\" (current)"));
+                Log.Info(string.Concat("MACHINE NAME: \"", stored.MachineName, "\" (stored) vs \"", Inventory.Current.MachineName, "\" (current)"));
             }
 
-            if (!arg.OsVersion.Equals(Inventory.Current.OsVersion))
+            if (!stored.ClientName.Equals(Inventory.Current.ClientName))
             {
-                Log.Info(string.Concat("OS VERSION: \"", arg.OsVersion, "\" (stored) vs \"", Inventory.Current.OsVersion, "\" (current)"));
+                Log.Info(string.Concat("OS VERSION: \"", stored.ClientName, "\" (stored) vs \"", Inventory.Current.ClientName, "\" (current)"));
             }
 
-            var argMacAddresses = new HashSet<string>(arg.MacAddresses);
-            var argIpAddresses = new HashSet<string>(arg.IpAddresses);
+            var storedMacAddresses = new HashSet<string>(stored.MacAddresses);
+            var storedIpAddresses = new HashSet<string>(stored.IpAddresses);
             var currentMacAddresses = new HashSet<string>(Inventory.Current.MacAddresses);
             var currentIpAddresses = new HashSet<string>(Inventory.Current.IpAddresses);
-            if (!argMacAddresses.IsSubsetOf(currentMacAddresses))
+            if (!storedMacAddresses.IsSubsetOf(currentMacAddresses))
             {
-                Log.Info(string.Concat("MAC ADDRESSES: \"", ToFlatListString(arg.MacAddresses), "\" (stored) vs \"", ToFlatListString(Inventory.Current.MacAddresses), "\" (current)"));
+                Log.Info(string.Concat("MAC ADDRESSES: \"", ToFlatListString(stored.MacAddresses), "\" (stored) vs \"", ToFlatListString(Inventory.Current.MacAddresses), "\" (current)"));
             }
 
-            if (!argIpAddresses.IsSubsetOf(currentIpAddresses))
+            if (!storedIpAddresses.IsSubsetOf(currentIpAddresses))
             {
-                Log.Info(string.Concat("IP ADDRESSES: \"", ToFlatListString(arg.IpAddresses), "\" (stored) vs \"", ToFlatListString(Inventory.Current.IpAddresses), "\" (current)"));
+                Log.Info(string.Concat("IP ADDRESSES: \"", ToFlatListString(stored.IpAddresses), "\" (stored) vs \"", ToFlatListString(Inventory.Current.IpAddresses), "\" (current)"));
             }
         }
 
