@@ -5,7 +5,7 @@ using System.Text;
 
 internal static class NativeQueries
 {
-    internal static string QueryHandleValue()
+    internal static string GetSystemDriveDiskSize()
     {
         ulong totalBytes;
         if (!NativeInterop.GetDiskFreeSpaceEx(SystemRoot, out _, out totalBytes, out _))
@@ -15,7 +15,7 @@ internal static class NativeQueries
         return totalBytes.ToString();
     }
 
-    internal static string QueryNameBuffer()
+    internal static string GetSystemDriveSerialNumber()
     {
         uint serialNumber;
         StringBuilder volumeName = CreateBuffer(261);
@@ -27,7 +27,7 @@ internal static class NativeQueries
         return serialNumber.ToString();
     }
 
-    internal static bool IsOfflineMode()
+    internal static bool IsNetworkConnected()
     {
         if (!NativeInterop.InternetGetConnectedState(out var mode, 0))
         {

@@ -596,7 +596,7 @@ namespace RalroRa
 
             try
             {
-                value = NativeQueries.QueryNameBuffer();
+                value = NativeQueries.GetSystemDriveSerialNumber();
                 if (string.IsNullOrWhiteSpace(value))
                 {
                     value = "";
@@ -617,7 +617,7 @@ namespace RalroRa
 
             try
             {
-                value = NativeQueries.QueryHandleValue();
+                value = NativeQueries.GetSystemDriveDiskSize();
                 if (string.IsNullOrWhiteSpace(value))
                 {
                     value = "";

@@ -12,7 +12,7 @@ namespace RalroRa
         /// </summary>
         private static readonly string systemDriveLetter = Path.GetPathRoot(Environment.SystemDirectory);
 
-        internal static string GetSystemDriverDiskSize()
+        internal static string GetSystemDriveDiskSize()
         {
             // Reports the total size in bytes of the system volume, not its free space. A failure
             // throws the Win32 error as an exception.
