@@ -14,8 +14,8 @@ internal static class Constants {
     internal const string WMI_SCOPE_MACHINE_STRING = @"root\CIMV2";
 
     internal const string WMI_QUERY_PROCESSOR = "SELECT ProcessorId FROM Win32_Processor";
-    internal const string WMI_SCOPE_QUERY_BASEBOARD = "SELECT SerialNumber FROM Win32_BaseBoard";
-    internal const string WMI_CLASS_PHYSICALMEDIA = "SELECT SerialNumber FROM Win32_PhysicalMedia";
+    internal const string WMI_QUERY_BASEBOARD = "SELECT SerialNumber FROM Win32_BaseBoard";
+    internal const string WMI_QUERY_PHYSICALMEDIA = "SELECT SerialNumber FROM Win32_PhysicalMedia";
     internal const string WMI_QUERY_BIOS = "SELECT SerialNumber FROM Win32_BIOS";
     internal const string WMI_QUERY_MACHINE = "SELECT IdentifyingNumber, UUID FROM Win32_ComputerSystemProduct";
     internal const string WMI_QUERY_MACHINE_SUFFIX = "SELECT SerialNumber FROM Win32_OperatingSystem";
@@ -31,7 +31,7 @@ internal static class Constants {
     internal const string MACHINE_ID_SEPARATOR = "-";
     internal const string VALUE_SEPARATOR = "-";
 
-    internal const string WMI_SCOPE_STRING = "WMI error reading ";
+    internal const string LOG_WMI_ERROR = "WMI error reading ";
     internal const string LOG_QUERY_SEPARATOR = " from query ";
     internal const string LOG_QUERY_ERROR_SEPARATOR = " from query ";
     internal const string LOG_PROPERTY_LIST_SEPARATOR = ", ";

@@ -121,7 +121,7 @@ internal static class HardwareInventory {
 
         if (string.IsNullOrEmpty(baseBoardId)) {
             baseBoardId = GetPropertyValue(Constants.WMI_SCOPE_HARDWARE_STRING,
-                                           Constants.WMI_SCOPE_QUERY_BASEBOARD,
+                                           Constants.WMI_QUERY_BASEBOARD,
                                            Constants.WMI_PROPERTY_BASEBOARD_SERIALNUMBER);
         }
 
@@ -142,7 +142,7 @@ internal static class HardwareInventory {
 
         if (string.IsNullOrEmpty(diskDriveId)) {
             diskDriveId = GetPropertyValue(Constants.WMI_SCOPE_HARDWARE_STRING,
-                                           Constants.WMI_CLASS_PHYSICALMEDIA,
+                                           Constants.WMI_QUERY_PHYSICALMEDIA,
                                            Constants.WMI_PROPERTY_SERIALNUMBER);
         }
 
@@ -272,7 +272,7 @@ internal static class HardwareInventory {
 
         } catch (Exception ex) {
 
-            LOG.Error(Constants.WMI_SCOPE_STRING + property + Constants.LOG_QUERY_SEPARATOR + query, ex);
+            LOG.Error(Constants.LOG_WMI_ERROR + property + Constants.LOG_QUERY_SEPARATOR + query, ex);
 
             // WMI searching error occurs, just return an empty string
             wmiFailed = true;
@@ -317,7 +317,7 @@ internal static class HardwareInventory {
 
         } catch (Exception ex) {
 
-            LOG.Error(Constants.WMI_SCOPE_STRING +
+            LOG.Error(Constants.LOG_WMI_ERROR +
                       string.Join(Constants.LOG_PROPERTY_LIST_ERROR_SEPARATOR, properties) +
                       Constants.LOG_QUERY_ERROR_SEPARATOR + query, ex);
 
