@@ -19,9 +19,9 @@ namespace RalroRa
         /// </summary>
         private static bool hasFailed = false;
 
-        internal static string GetSystemSerialNumber()
+        internal static string GetSystemUuid()
         {
-            string serialNumber = "";
+            string uuid = "";
 
             try
             {
@@ -34,7 +34,7 @@ namespace RalroRa
                     {
                         using (obj)
                         {
-                            serialNumber = obj["UUID"].ToString();
+                            uuid = obj["UUID"].ToString();
                         }
                     }
                 }
@@ -44,7 +44,7 @@ namespace RalroRa
                 hasFailed = true;
             }
 
-            return serialNumber;
+            return uuid;
         }
 
         internal static string GetBaseBoardSerialNumber()
