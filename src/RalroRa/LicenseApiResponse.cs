@@ -51,11 +51,11 @@ namespace RalroRa
 
             try
             {
-                var ch = LicenseConfiguration.GetPortalResponseFilePath(model);
+                var filePath = LicenseConfiguration.GetPortalResponseFilePath(model);
 
-                if (FileExists(ch))
+                if (FileExists(filePath))
                 {
-                    result = ReadAllText(ch, Utf8Encoding());
+                    result = ReadAllText(filePath, Utf8Encoding());
 
                     if (!IsEmpty(result))
                     {

@@ -11,12 +11,12 @@ namespace RalroRa
         /// <summary>
         /// Represents the name of the license file.
         /// </summary>
-        private const string LCR = "license.lic";
+        private const string LicenseFileName = "license.lic";
 
         /// <summary>
         /// Represents the name of the activation error file.
         /// </summary>
-        private const string DAB = "activation-error.txt";
+        private const string ActivationErrorFileName = "activation-error.txt";
 
         /// <summary>
         /// Gets the name of the license file for the specified model.
@@ -54,7 +54,7 @@ namespace RalroRa
         /// </summary>
         /// <param name="model">Model of the machine</param>
         /// <returns>Name of the activation error file</returns>
-        private static string GetDacErrorFilename(string model)
+        private static string GetActivationErrorFilename(string model)
         {
             if (model == Module1.bc<string>(1999638633))
             {
@@ -216,7 +216,7 @@ namespace RalroRa
         /// <returns>Full path to the file of request</returns>
         public static string GetPortalResponseFilePath(string model)
         {
-            var responseFile = GetDacErrorFilename(model);
+            var responseFile = GetActivationErrorFilename(model);
             var root = GetApplicationRootPath(model);
 
             if (!string.IsNullOrEmpty(root))
