@@ -26,11 +26,11 @@ namespace RalroRa
       // este método genera las carpetas, por tanto, si no existen, se crean
       LicenseUtils.EnsureDirectory(LicenseUtils.GetTempFolder());
 
-      var epoch = DateTime.UtcNow;
-      var guiCollectionBackupKey = LicenseUtils.ReplaceText(epoch.ToString(Module1.bd<string>(-2143365287)), Module1.az<string>(-1922174755), Module1.bb<string>(-1755305859));
+      var now = DateTime.UtcNow;
+      var timestamp = LicenseUtils.ReplaceText(now.ToString(Module1.bd<string>(-2143365287)), Module1.az<string>(-1922174755), Module1.bb<string>(-1755305859));
 
       // genera la ruta y construye nombre de fichero basado en la fecha y hora actual (UTC)
-      return LicenseUtils.CombinePath(LicenseUtils.GetTempFolder(), LicenseUtils.JoinText(Module1.bb<string>(1202715998), guiCollectionBackupKey, Module1.bd<string>(104396615)));
+      return LicenseUtils.CombinePath(LicenseUtils.GetTempFolder(), LicenseUtils.JoinText(Module1.bb<string>(1202715998), timestamp, Module1.bd<string>(104396615)));
     }
 
     /// <summary>
@@ -107,7 +107,7 @@ namespace RalroRa
         keyName = LicenseUtils.ReplaceText(keyName, Module1.bc<string>(919507186), string.Empty);
 
         var registryView = LicenseUtils.Is64BitSystem() ? RegistryView.Registry64 : RegistryView.Registry32;
-        value = LicenseUtils.GetApplicationRootPath(keyName, valueName, registryView);
+        value = LicenseUtils.GetLocalMachineValue(keyName, valueName, registryView);
         if (value == null)
         {
           DebugLogger.Debug(LicenseUtils.JoinFourText(Module1.bb<string>(-452638209), keyName, Module1.bc<string>(-957172704), valueName));
@@ -191,14 +191,14 @@ namespace RalroRa
     /// <summary>
     /// Quita los atributos especificados del fichero indicado, si existe.
     /// </summary>
-    /// <param name="access">Ruta del fichero.</param>
+    /// <param name="path">Ruta del fichero.</param>
     /// <param name="value">Atributos que se van a quitar.</param>
-    internal static void ClearFileAttributes(string access, FileAttributes value)
+    internal static void ClearFileAttributes(string path, FileAttributes value)
     {
-      if (LicenseUtils.FileExists(access))
+      if (LicenseUtils.FileExists(path))
       {
-        var fa = LicenseUtils.GetFileAttributes(access) & ~value;
-        LicenseUtils.SetFileAttributes(access, fa);
+        var fa = LicenseUtils.GetFileAttributes(path) & ~value;
+        LicenseUtils.SetFileAttributes(path, fa);
       }
     }
 
@@ -279,7 +279,7 @@ namespace RalroRa
     /// <param name="registryView">Tipo de registro.</param>
     /// <returns>Un <see cref="object" />; nulo si la clave no existe o se produce un error.</returns>
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private static object GetApplicationRootPath(string keyName, string valueName, RegistryView registryView)
+    private static object GetLocalMachineValue(string keyName, string valueName, RegistryView registryView)
     {
       object result;
       try
@@ -320,10 +320,10 @@ namespace RalroRa
     /// <summary>
     /// Crea todos los elementos. Si el directorio especificado ya existe, este método no tendrá ningún efecto.
     /// </summary>
-    /// <param name="access">Ruta absoluta.</param>
+    /// <param name="path">Ruta absoluta.</param>
     /// <returns>Un <see cref="DirectoryInfo"/>.</returns>
-    internal static DirectoryInfo EnsureDirectory(string access)
-      => Directory.CreateDirectory(access);
+    internal static DirectoryInfo EnsureDirectory(string path)
+      => Directory.CreateDirectory(path);
 
     /// <summary>
     /// Reemplaza todas las apariciones de un valor de cadena por otro valor de cadena especificado.
