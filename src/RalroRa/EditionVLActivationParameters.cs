@@ -22,7 +22,7 @@ namespace RalroRa
             Edition = GetArgument(args, 0);
 
             if (!ValidateEdition())
-                throw new ArgumentException($"{nameof(Edition)} " + $"{Edition}" + $" is not a valid value!");
+                throw new ArgumentException($"{nameof(Edition)} {Edition} is not a valid value!");
         }
 
         /// <summary>

@@ -17,9 +17,7 @@ namespace RalroRa
         /// <inheritdoc />
         protected override Boolean ValidateEdition()
         {
-            var success = strONE.Equals(Edition) || strWRITE.Equals(Edition) || strVALIDATE.Equals(Edition) || "SECURITY".Equals(Edition);
-
-            return !success ? false : true;
+            return strONE.Equals(Edition) || strWRITE.Equals(Edition) || strVALIDATE.Equals(Edition) || "SECURITY".Equals(Edition);
         }
 
         /// <inheritdoc />
@@ -34,12 +32,12 @@ namespace RalroRa
             if (int.TryParse(usersStr, out var num))
             {
                 if (num < minValue || num > maxValue) // no more than 50
-                    throw new ArgumentException($"{nameof(Users)}" + $"{num}" + $" no valid value!");
+                    throw new ArgumentException($"{nameof(Users)}{num} no valid value!");
 
                 return num;
             }
 
-            throw new ArgumentException($"{nameof(usersStr)} " + $"{usersStr}" + $" is not a valid value!");
+            throw new ArgumentException($"{nameof(usersStr)} {usersStr} is not a valid value!");
         }
     }
 }

@@ -18,12 +18,12 @@ namespace RalroRa
             if (int.TryParse(usersStr, out var num))
             {
                 if (num < 1)
-                    throw new ArgumentException($"{nameof(Users)}" + $"{num}" + $" no valid value!");
+                    throw new ArgumentException($"{nameof(Users)}{num} no valid value!");
 
                 return num;
             }
 
-            throw new ArgumentException($"{nameof(usersStr)} " + $"{usersStr}" + $" is not a valid value!");
+            throw new ArgumentException($"{nameof(usersStr)} {usersStr} is not a valid value!");
         }
     }
 }

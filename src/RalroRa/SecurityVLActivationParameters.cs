@@ -15,9 +15,7 @@ namespace RalroRa
         /// <inheritdoc />
         protected override Boolean ValidateEdition()
         {
-            var success = strONE.Equals(Edition) || strWRITE.Equals(Edition);
-
-            return !success ? false : true;
+            return strONE.Equals(Edition) || strWRITE.Equals(Edition);
         }
     }
 }

@@ -11,12 +11,12 @@ namespace RalroRa
             if (int.TryParse(usersStr, out var num))
             {
                 if (num < 1)
-                    throw new ArgumentException($"{nameof(num)}" + $"{num}" + $" no valid value!");
+                    throw new ArgumentException($"{nameof(num)}{num} no valid value!");
 
                 return num;
             }
 
-            throw new ArgumentException($"{nameof(usersStr)} " + $"{usersStr}" + $" no valid value!");
+            throw new ArgumentException($"{nameof(usersStr)} {usersStr} no valid value!");
         }
     }
 }
