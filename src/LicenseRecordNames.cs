@@ -1,5 +1,5 @@
 /// <summary>
-/// Record field names with the same string values as the matching LicenseFieldNames2 constants.
+/// Record field names with the same string values as the matching RemoteLicenseFieldNames constants.
 /// </summary>
 internal static class LicenseRecordNames
 {

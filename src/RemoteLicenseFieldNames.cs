@@ -2,7 +2,7 @@
 /// Field names in license data; nameof keeps most equal to their member names, but ProductId,
 /// LicenseId, TypeName and SystemPart use the strings ProductID, LicenseID, Type and System.
 /// </summary>
-internal static class LicenseFieldNames2
+internal static class RemoteLicenseFieldNames
 {
   public const string ProductId = "ProductID";
   public const string LicenseId = "LicenseID";
