@@ -264,10 +264,7 @@ internal static class HardwareInventory {
                     return string.Empty;
                 }
 
-                object retObject = managementObject[property];
-                string response = retObject?.ToString();
-
-                return response ?? string.Empty;
+                return managementObject[property]?.ToString() ?? string.Empty;
             }
 
         } catch (Exception ex) {
@@ -304,8 +301,7 @@ internal static class HardwareInventory {
 
                 foreach (string property in properties) {
 
-                    string value = managementObject == null ? null : managementObject[property]?.ToString();
-                    value = value ?? string.Empty;
+                    string value = managementObject?[property]?.ToString() ?? string.Empty;
 
                     if (!string.IsNullOrWhiteSpace(value)) {
                         values.Add(value);
