@@ -34,8 +34,7 @@ namespace RalroRa.Utils
                 return new List<string>(source);
             }
 
-            List<string> mixed = source.OrderBy(x => random.Next()).ToList();
-            return mixed.Take(count).ToList();
+            return source.OrderBy(x => random.Next()).Take(count).ToList();
         }
     }
 }
