@@ -131,9 +131,9 @@ internal class InstalledProduct
     try
     {
       var subKey = @"SOFTWARE\Microsoft\NET Framework Setup\NDP";
-      var destikRootKey = Environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32;
+      var registryView = Environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32;
 
-      using (var rootRegistryHiveLocalMachine = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, destikRootKey))
+      using (var rootRegistryHiveLocalMachine = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, registryView))
       {
         using (var registryKey = rootRegistryHiveLocalMachine.OpenSubKey(subKey))
         {
