@@ -571,14 +571,14 @@ namespace RalroRa
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static string GetCpuId()
         {
-            string sn = "";
+            string cpuId = "";
 
             try
             {
                 ProcessorIdentificationResult signature = new ProcessorIdentificationResult();
                 if (NativeInterop.TryGetSignature(signature))
                 {
-                    sn = Convert.ToString(signature.Id);
+                    cpuId = Convert.ToString(signature.Id);
                 }
             }
             catch (Exception ex)
@@ -586,7 +586,7 @@ namespace RalroRa
                 DebugLogger.Error("Error obtaining System SerialNumber.", ex);
             }
 
-            return sn;
+            return cpuId;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
